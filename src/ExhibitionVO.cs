@@ -1,0 +1,13 @@
+using System;
+using UnityEngine;
+
+using vo;
+
+[Serializable]
+public class ExhibitionVO : ScriptableObject
+{
+    /// <summary>
+    /// Serialized rows of the exhibition table held by this asset.
+    /// </summary>
+    public ExhibitionData[] exhibition;
+}

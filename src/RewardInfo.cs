@@ -1,0 +1,9 @@
+/// <summary>
+/// An item id with its quantity.
+/// </summary>
+public class RewardInfo
+{
+	public int id;
+
+	public int count;
+}

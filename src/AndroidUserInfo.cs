@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.Scripting;
-using Selvefen.H5;
-using SimpleJSON;
 
 /// <summary>
 /// Plain holder of account strings; each field is null until assigned.

@@ -1,4 +1,3 @@
-using SolveTra.Framework.Timer;
 using UnityEngine;
 using UnityEngine.UI;
 

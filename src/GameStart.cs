@@ -162,8 +162,8 @@ public class GameStart : MonoBehaviour
             InitTalkingData();
             AdManager.Instance.Init();
             //提前加载好广告
-            SingleTonBase<GDTUnionSDK>.Instance.LoadGDTRewardAd(GDTUnionType.GDT_I_GG);
-            SingleTonBase<GDTUnionSDK>.Instance.LoadGDTRewardAd(GDTUnionType.GDT_I_SplashAd);
+            SingleTonBase<GDTUnionSDK>.Instance.LoadGDTRewardAd(GDTUnionType.GDTUnionOne);
+            SingleTonBase<GDTUnionSDK>.Instance.LoadGDTRewardAd(GDTUnionType.GDTUnionTwo);
         }
         else
         {

@@ -71,8 +71,8 @@ public class LoginManager : MonoBehaviour
     {
         DebugUtil.Log("UserName   1111111111111===="+ UserName+ "@@@@@");
 
-        // Buttons reappear after init only for the guest login type.
-        if (SDKManager.Instance.LoginType==GameLoginType.Guest)
+        // Buttons appear after init only for a player who has not chosen a login type yet.
+        if (SDKManager.Instance.LoginType==GameLoginType.Selection)
         {
             DebugUtil.Log("OpenLoginBtn =======");
 

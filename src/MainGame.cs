@@ -511,6 +511,7 @@ public System.Action OnGoldChange;
     private void RequireSomeData()
     {
         Instance.RequestInvitationInfo(RequestInfoSuccess);
+        Instance.RequestExchangeInfo();
     }
 
     public bool BeInvited { get; set; }

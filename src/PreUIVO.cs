@@ -1,3 +1,1 @@
 using UnityEngine;
-
-using vo;

@@ -57,12 +57,12 @@ public class SettingUI : UIBaseView
 
         txtName.text = MainGame.Instance.UserName;
 
-        // Selection, Account and Develop share one status text; Wechat has another; other login
+        // Selection, Guest and Develop share one status text; Wechat has another; other login
         // types leave the text unchanged.
         switch (SDKManager.Instance.LoginType)
         {
             case GameLoginType.Selection:
-            case GameLoginType.Account:
+            case GameLoginType.Guest:
             case GameLoginType.Develop:
                 txtStatus.text = DataManagerBase<LanguageDataManager, LanguageVO>.Instance.GetLanguage(16);
                 break;

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 
-using vo;
-
 [Serializable]
 public class SoundVO : ScriptableObject
 {

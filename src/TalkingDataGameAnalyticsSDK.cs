@@ -1,5 +1,4 @@
 using Google.Protobuf.Collections;
-using ScratchCard;
 using System.Collections.Generic;
 
 /// <summary>

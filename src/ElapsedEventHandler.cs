@@ -1,0 +1,4 @@
+/// <summary>
+/// 计时器事件
+/// </summary>
+public delegate void ElapsedEventHandler(Timer timer);

@@ -1,0 +1,268 @@
+// Stand-in for the game server: accounts in memory and the answer to each protobuf message, by the game's own tables.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using Google.Protobuf;
+using Protobuf;
+
+namespace Server
+{
+    public sealed class Account
+    {
+        public string Id, User, Name, Token;
+        public long Gold = 300, Diamond;
+        public int Exhibition = 1, Shovels, Digs, GuideId, Day, AdDailyWatchCount, DigAdLeft, UndrawnBonus;
+        public bool Unlock = true, DigAdThisRound;
+        public List<int> Items = new List<int>();
+        public double Ground;
+        public long GroundTime, DigAdCd, FieldAdCd;
+        public Dictionary<int, int> Tiers = new Dictionary<int, int>();
+        public List<(long Time, int Id)> History = new List<(long, int)>();
+    }
+
+    sealed class ExhibitionRow
+    {
+        public int id, goldBase, gatherTogetherProceeds, unlockExhibitionGold;
+        public int[] fragmentId;
+        public float excavationCost;
+    }
+
+    sealed class ExchangeRow
+    {
+        public int id, typeStage, index, needMoney;
+    }
+
+    sealed class ItemRow
+    {
+        public int id, type;
+        public float coefficient;
+    }
+
+    sealed class GameServer
+    {
+        const int ShovelsPerRound = 10, AdShovels = 5, DigAdsPerDay = 5, AdCdMs = 60000, AdDiamonds = 10, DayMs = 86400000;
+
+        public static long Now => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+
+        public readonly Dictionary<string, Account> Accounts = new Dictionary<string, Account>();
+        public string Avatar = "";
+        readonly ServerSettings settings;
+        readonly ExhibitionRow[] exhibitions = Table<ExhibitionRow>("ExhibitionData");
+        readonly ExchangeRow[] exchanges = Table<ExchangeRow>("ExchangeData");
+        readonly ItemRow coin, diamond;
+        int nextId = 100001;
+
+        public GameServer(ServerSettings settings)
+        {
+            this.settings = settings;
+            var items = Table<ItemRow>("ItemData"); // type as ItemTypeEnum: 1 coin, 2 diamond
+            coin = items.First(i => i.type == 1);
+            diamond = items.First(i => i.type == 2);
+        }
+
+        static T[] Table<T>(string name) => JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", name + ".json")))
+            .AsObject().First().Value.Deserialize<T[]>(new JsonSerializerOptions { IncludeFields = true });
+
+        public Account WebLogin(string username)
+        {
+            lock (Accounts)
+            {
+                var a = Accounts.Values.FirstOrDefault(x => x.User == username || x.Id == username);
+                if (a == null)
+                {
+                    var id = (nextId++).ToString();
+                    a = Accounts[id] = new Account { Id = id, User = username, Name = "游客" + id, Token = Guid.NewGuid().ToString("N"), GroundTime = Now };
+                }
+                return a;
+            }
+        }
+
+        public (int, byte[]) Handle(int cmd, string uuid, string token, byte[] body)
+        {
+            lock (Accounts)
+            {
+                Account a;
+                if (cmd == (int)MsgId.ReqLogin)
+                {
+                    var r = ReqPlayerLogin.Parser.ParseFrom(body);
+                    if (new Version(r.ClientVersion) < new Version(settings.MinClientVersion)) return (3, null);
+                    if (settings.Maintenance) return (1, null);
+                    if (!Accounts.TryGetValue(r.Account, out a) || a.Token != r.Password) return (2, null);
+                }
+                else if (!Accounts.TryGetValue(uuid ?? "", out a) || a.Token != token) return (999, null);
+
+                var now = Now;
+                var day = (int)((now + 8 * 3600000L) / DayMs);
+                if (a.Day != day)
+                {
+                    a.Day = day;
+                    a.AdDailyWatchCount = 0;
+                    a.DigAdLeft = DigAdsPerDay;
+                }
+                var e = exhibitions.First(x => x.id == a.Exhibition);
+                switch (cmd)
+                {
+                    case (int)MsgId.ReqLogin:
+                    case 531:
+                    case 613:
+                        return Ok(Human(a));
+                    case 525:
+                        return Ok(new ResExchangeInfo { TypeStages = { exchanges.Select(x => x.typeStage).Distinct().Select(s => new ItemInfo { ItemId = s, Count = Tier(a, s) }) } });
+                    case 527:
+                        return Exchange(a, ReqExchangeOperate.Parser.ParseFrom(body).TypeStage);
+                    case 529:
+                        return Ok(new ResExchangeHis { ExchangeHis = { a.History.Select(h => new ExchangeHisInfo { ExchangeTime = h.Time, TemplateId = h.Id }) } });
+                    case 537:
+                        a.GuideId = ReqFinishGuide.Parser.ParseFrom(body).GuideId;
+                        return (0, null);
+                    case 601:
+                        return Ok(Info(a));
+                    case 603:
+                        var cost = (int)(e.goldBase * e.excavationCost);
+                        if (!a.Unlock) return (1, null);
+                        if (a.Gold < cost) return (2, null);
+                        a.Gold -= cost;
+                        a.Shovels += ShovelsPerRound;
+                        a.DigAdThisRound = false;
+                        return Ok(new ResCreateRep { Currency = Money(a), ShovelVolume = a.Shovels });
+                    case 605:
+                        return Dig(a, e);
+                    case 607:
+                        if (a.DigAdCd >= now) return (1, null);
+                        if (a.DigAdLeft <= 0) return (2, null);
+                        if (a.DigAdThisRound) return (3, null);
+                        a.DigAdThisRound = true;
+                        a.DigAdLeft--;
+                        a.DigAdCd = now + AdCdMs;
+                        a.AdDailyWatchCount++;
+                        a.Shovels += AdShovels;
+                        return Ok(new ResAddShovel { ShovelVolume = a.Shovels, Ad = new AdStatus { Count = a.DigAdLeft, Cd = a.DigAdCd } });
+                    case 609:
+                        if (a.Unlock) return (1, null);
+                        if (a.Gold < e.unlockExhibitionGold) return (2, null);
+                        a.Gold -= e.unlockExhibitionGold;
+                        a.Unlock = true;
+                        return Ok(new ResExhibitionUnlock { Info = Info(a), Currency = Money(a) });
+                    case 611:
+                        a.Gold += e.goldBase * 10;
+                        a.Diamond += AdDiamonds;
+                        a.AdDailyWatchCount++;
+                        return Ok(Human(a));
+                    case 615:
+                        Accrue(a);
+                        var n = Math.Clamp(ReqGetMoneyFromGround.Parser.ParseFrom(body).Amount, 0, (long)a.Ground);
+                        a.Ground -= n;
+                        a.Gold += n;
+                        return Ok(Human(a));
+                    case 617:
+                        if (a.FieldAdCd >= now) return (1, null);
+                        a.FieldAdCd = now + AdCdMs;
+                        a.AdDailyWatchCount++;
+                        return Ok(Human(a));
+                    case 701:
+                        return Ok(new ResInvitationInfo { UndrawnBonus = a.UndrawnBonus });
+                    case 703:
+                        var amount = ReqInvitationWithdraw.Parser.ParseFrom(body).Amount;
+                        if (amount <= 0 || amount > a.UndrawnBonus) return (2, null);
+                        a.UndrawnBonus -= amount;
+                        return (0, null);
+                }
+                Console.WriteLine("Server stand-in: no answer for cmd " + cmd);
+                return (500, null);
+            }
+        }
+
+        static (int, byte[]) Ok(IMessage m) => (0, m.ToByteArray());
+
+        static Currency Money(Account a) => new Currency { Gold = a.Gold, Diamond = a.Diamond };
+
+        static ResExhibitionInfo Info(Account a) => new ResExhibitionInfo { ExhibitionId = a.Exhibition, Items = { a.Items }, Unlock = a.Unlock };
+
+        // Ground money comes from the finished booths, and from the current one once it shows a fragment; a day's worth fills the pool.
+        long Pool(Account a) => exhibitions.Where(x => x.id < a.Exhibition || x.id == a.Exhibition && a.Items.Count > 0).Sum(x => x.goldBase * 1440L);
+
+        void Accrue(Account a)
+        {
+            var now = Now;
+            a.Ground = Math.Min(Pool(a), a.Ground + (double)Pool(a) * (now - a.GroundTime) / DayMs);
+            a.GroundTime = now;
+        }
+
+        ResHumanInfo Human(Account a)
+        {
+            Accrue(a);
+            return new ResHumanInfo
+            {
+                Uuid = a.Id,
+                Name = a.Name,
+                Avatar = Avatar,
+                GuideId = a.GuideId,
+                AdDailyWatchCount = a.AdDailyWatchCount,
+                Currency = Money(a),
+                FieldAd = new AdStatus { AdType = 1, Cd = a.FieldAdCd },
+                DigAd = new AdStatus { Count = a.DigAdLeft, Cd = a.DigAdCd },
+                Mp = new MoneyProducer { Ground = (long)a.Ground, Pool = Pool(a), EndTimestamp = Now + 600000 }
+            };
+        }
+
+        int Tier(Account a, int stage) => a.Tiers.TryGetValue(stage, out var n) ? n : exchanges.Where(x => x.typeStage == stage).Min(x => x.index);
+
+        (int, byte[]) Exchange(Account a, int stage)
+        {
+            if (!exchanges.Any(x => x.typeStage == stage)) return (4, null);
+            var tier = Tier(a, stage);
+            var row = exchanges.FirstOrDefault(x => x.typeStage == stage && x.index == tier);
+            if (row == null) return (13, null);
+            if (a.Diamond < row.needMoney) return (2, null);
+            a.Diamond -= row.needMoney;
+            a.Tiers[stage] = tier + 1;
+            a.History.Add((Now, row.id));
+            return Ok(new ResExchangeOperate { TypeStage = new ItemInfo { ItemId = stage, Count = tier + 1 }, Currency = Money(a) });
+        }
+
+        // Digs go fragment, coin, fragment, diamond (amounts by the item table); a fragment is one the booth lacks, else a coin.
+        (int, byte[]) Dig(Account a, ExhibitionRow e)
+        {
+            if (!a.Unlock) return (1, null);
+            if (a.Shovels <= 0) return (2, null);
+            a.Shovels--;
+            Accrue(a);
+            var left = e.fragmentId.Except(a.Items).ToList();
+            var turn = a.Digs++ % 4;
+            int item = coin.id, count = (int)(e.goldBase * coin.coefficient);
+            if (turn == 3)
+            {
+                item = diamond.id;
+                count = (int)diamond.coefficient;
+                a.Diamond += count;
+            }
+            else if (turn % 2 == 0 && left.Count > 0)
+            {
+                item = left[0];
+                count = 1;
+                a.Items.Add(item);
+                if (left.Count == 1) Finish(a, e);
+            }
+            else
+            {
+                a.Gold += count;
+            }
+            return Ok(new ResDigTreasure { Currency = Money(a), ShovelVolume = a.Shovels, ItemId = item, ItemCount = count });
+        }
+
+        // A finished booth pays its diamonds and the next booth becomes current, locked until its price is paid.
+        void Finish(Account a, ExhibitionRow e)
+        {
+            a.Diamond += e.gatherTogetherProceeds;
+            if (exhibitions.Any(x => x.id == e.id + 1))
+            {
+                a.Exhibition = e.id + 1;
+                a.Items.Clear();
+                a.Unlock = false;
+            }
+        }
+    }
+}

@@ -53,11 +53,11 @@ public class AddGameNumUI : UIBaseView
         //看广告并领取奖励
         if(adType == 1)
         {
-            SingleTonBase<UnionPlatformSDK>.Instance.LoadRewardAd(UnionAdType.Inspire_Diamond, AdComplete);
+            SingleTonBase<UnionPlatformSDK>.Instance.LoadRewardAd(UnionAdType.IDENTIFYBET, AdComplete);
         }
         else
         {
-            SingleTonBase<UnionPlatformSDK>.Instance.LoadRewardAd(UnionAdType.Inspire_Stamina, AdComplete);
+            SingleTonBase<UnionPlatformSDK>.Instance.LoadRewardAd(UnionAdType.ADDSTRENGTH, AdComplete);
         }
     }
 

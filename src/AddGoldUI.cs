@@ -30,7 +30,7 @@ public class AddGoldUI : UIBaseView
     private void ConfirmPlayAd()
     {
         // The window closes when the reward ad completes.
-        UnionPlatformSDK.Instance.LoadRewardAd(UnionAdType.RewardVideo, AdComplete, 1, true);
+        UnionPlatformSDK.Instance.LoadRewardAd(UnionAdType.ADDSTRENGTH, AdComplete, 1, true);
     }
 
     private void AdComplete(UnionAdType adType, int ad)

@@ -109,7 +109,7 @@ public class FeibiaoUI : UIBaseView
 		else
 		{
 			// The dart is granted only in the ad-finish callback.
-			SingleTonBase<UnionPlatformSDK>.Instance.LoadRewardAd(UnionAdType.Dart, OnAdFinish, 1, true);
+			SingleTonBase<UnionPlatformSDK>.Instance.LoadRewardAd(UnionAdType.ADDSTRENGTH, OnAdFinish, 1, true);
 		}
 	}
 

@@ -68,11 +68,11 @@ public class GameAwardUI : UIBaseView
     {
         if(adType == 1)
         {
-            SingleTonBase<UnionPlatformSDK>.Instance.LoadRewardAd(UnionAdType.Inspire_Diamond, OnAdComplete);
+            SingleTonBase<UnionPlatformSDK>.Instance.LoadRewardAd(UnionAdType.IDENTIFYBET, OnAdComplete);
         }
         else
         {
-            SingleTonBase<UnionPlatformSDK>.Instance.LoadRewardAd(UnionAdType.Inspire_Diamond, OnAdComplete);
+            SingleTonBase<UnionPlatformSDK>.Instance.LoadRewardAd(UnionAdType.IDENTIFYBET, OnAdComplete);
         }
     }
 

@@ -12,4 +12,6 @@ public class ItemData {
     public int desc;
     public int icon;
     public float coefficient;
+    public int price;
+    public int star;
 }

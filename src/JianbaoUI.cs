@@ -151,7 +151,7 @@ public class JianbaoUI : UIBaseView
 
     private void OnIdentifyBtnClick()
     {
-        SingleTonBase<UnionPlatformSDK>.Instance.LoadRewardAd(UnionAdType.SDKInspectAdType, OnIdenfifyAdComplete, 1, true);
+        SingleTonBase<UnionPlatformSDK>.Instance.LoadRewardAd(UnionAdType.IDENTIFYBET, OnIdenfifyAdComplete, 1, true);
     }
 
     private void OnIdenfifyAdComplete(UnionAdType adType, int ad)

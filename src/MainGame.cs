@@ -228,6 +228,11 @@ public class MainGame
 
     public System.Action identifyPoolAmountChanged;
 
+    /// <summary>
+    /// 鉴钞状态、开奖时间、下注号、奖池一起更新后通知一次
+    /// </summary>
+    public System.Action IdentifyInfoChange;
+
     #region 兑换信息
 
     public List<ExchangeInfo> exchangeTimes;
@@ -1293,5 +1298,287 @@ public System.Action OnGoldChange;
             DebugUtil.LogError("提现失败：" + msg.status);
         }
     }
+    #endregion
+
+    #region 跑酷、接宝
+
+    /// <summary>
+    /// 回复到来前按每日上限算：配置36为次数，37为看广告加次数
+    /// </summary>
+    private int paoKuNum = ConfigInt(36), jieBaoNum = ConfigInt(36);
+
+    public System.Action OnPaoKuNumChanged;
+
+    public System.Action OnJieBaoNumChanged;
+
+    public int PaoKuNum
+    {
+        get => paoKuNum;
+        private set
+        {
+            paoKuNum = value;
+            OnPaoKuNumChanged?.Invoke();
+        }
+    }
+
+    public int JieBaoNum
+    {
+        get => jieBaoNum;
+        private set
+        {
+            jieBaoNum = value;
+            OnJieBaoNumChanged?.Invoke();
+        }
+    }
+
+    public int PaokuAdNum { get; private set; } = ConfigInt(37);
+
+    public int JieBaoAdNum { get; private set; } = ConfigInt(37);
+
+    private static int ConfigInt(int id)
+    {
+        return int.Parse(DataManagerBase<ConfigueDataManager, ConfigureVO>.Instance.GetConfigueData(id).configure);
+    }
+
+    public void RequestPaoKuAdTicket()
+    {
+        RequestGameAdTicket(1);
+    }
+
+    public void RequestJiebaoAdTicket()
+    {
+        RequestGameAdTicket(2);
+    }
+
+    public void RequestPaokuCalc(int calcType, int gold, int yuanbao, int hongbao, int baoxiang, int relife, int totalCoin, Action onDone)
+    {
+        RequestGameCalc(1, calcType, gold, yuanbao, hongbao, baoxiang, relife, totalCoin, onDone);
+    }
+
+    public void RequestJiebaoCalc(int calcType, int gold, int yuanbao, int hongbao, int baoxiang, int relife, int totalCoin, Action onDone)
+    {
+        RequestGameCalc(2, calcType, gold, yuanbao, hongbao, baoxiang, relife, totalCoin, onDone);
+    }
+
+    private void RequestGameAdTicket(int gameType)// 801 请求
+    {
+        MessageSender.SendMessageToServer(801, new ReqGameAdTicket { GameType = gameType }, ResponseGameAdTicket, false);
+    }
+
+    private void ResponseGameAdTicket(ResponseMessage msg)// 802 响应
+    {
+        if (msg.status == 0)
+        {
+            var res = ResGameTimes.Descriptor.Parser.ParseFrom(msg.data) as ResGameTimes;
+            if (res.GameType == 1)
+            {
+                PaokuAdNum = res.AdNum;
+                PaoKuNum = res.Num;
+            }
+            else
+            {
+                JieBaoAdNum = res.AdNum;
+                JieBaoNum = res.Num;
+            }
+        }
+        else
+        {
+            DebugUtil.LogError("看广告加游戏次数：" + msg.status);
+        }
+    }
+
+    private void RequestGameCalc(int gameType, int calcType, int gold, int yuanbao, int hongbao, int baoxiang, int relife, int totalCoin, Action onDone)// 803 请求
+    {
+        var req = new ReqGameCalc { GameType = gameType, CalcType = calcType, Gold = gold, Yuanbao = yuanbao, Hongbao = hongbao, Baoxiang = baoxiang, Relife = relife, TotalCoin = totalCoin };
+        MessageSender.SendMessageToServer(803, req, (ResponseMessage msg) => { ResponseGameCalc(msg, onDone); }, false);
+    }
+
+    /// <summary>
+    /// The reply carries no play count, so the play is taken off locally. onDone runs only on success.
+    /// </summary>
+    private void ResponseGameCalc(ResponseMessage msg, Action onDone)// 804 响应
+    {
+        if (msg.status == 0)
+        {
+            var res = ResGameCalc.Descriptor.Parser.ParseFrom(msg.data) as ResGameCalc;
+            Gold = res.Currency.Gold;
+            Diamond = res.Currency.Diamond;
+            if (res.GameType == 1)
+            {
+                PaoKuNum--;
+            }
+            else
+            {
+                JieBaoNum--;
+            }
+
+            if (onDone != null)
+                onDone();
+        }
+        else
+        {
+            DebugUtil.LogError("小游戏结算：" + msg.status);
+        }
+    }
+
+    #endregion
+
+    #region 飞镖
+
+    private int dart = ConfigInt(11);
+
+    public System.Action OnDartsChange;
+
+    /// <summary>
+    /// 剩余飞镖，回复到来前按配置11的每日上限算
+    /// </summary>
+    public int Dart
+    {
+        get => dart;
+        private set
+        {
+            dart = value;
+            OnDartsChange?.Invoke();
+        }
+    }
+
+    /// <summary>
+    /// 飞镖冷却结束时间(ms)
+    /// </summary>
+    public long DartCoolDown { get; private set; }
+
+    public void DartAward()// 805 请求
+    {
+        MessageSender.SendMessageToServer(805, null, ResponseDartAward, false);
+    }
+
+    private void ResponseDartAward(ResponseMessage msg)// 806 响应
+    {
+        if (msg.status == 0)
+        {
+            var res = ResDart.Descriptor.Parser.ParseFrom(msg.data) as ResDart;
+            Gold = res.Currency.Gold;
+            Diamond = res.Currency.Diamond;
+            DartCoolDown = res.CoolDown;
+            Dart = res.Dart;
+        }
+        else
+        {
+            DebugUtil.LogError("飞镖：" + msg.status);
+        }
+    }
+
+    #endregion
+
+    #region 挖宝任务
+
+    private Dictionary<int, DigTaskEntity> digTasks = new Dictionary<int, DigTaskEntity>();
+
+    /// <summary>
+    /// 参数为任务号（即卡片序号）
+    /// </summary>
+    public System.Action<int> OnWorkerStatusChange;
+
+    public int Vitality { get; private set; }
+
+    /// <summary>
+    /// A task not yet known is returned empty (status 0) and asked of the server; its reply raises
+    /// OnWorkerStatusChange.
+    /// </summary>
+    public DigTaskEntity GetRole(int index)
+    {
+        if (!digTasks.TryGetValue(index, out var role))
+        {
+            digTasks[index] = role = new DigTaskEntity(new DigTask { TaskNo = index });
+            TaskTimesUp(index);
+        }
+
+        return role;
+    }
+
+    public void TaskTimesUp(int index)// 807 请求
+    {
+        MessageSender.SendMessageToServer(807, new ReqDigInfo { TaskNo = index }, ResponseDigTask, false);
+    }
+
+    public void TaskBegain(int taskNo, DigTaskEntity.DigType digType)// 809 请求
+    {
+        MessageSender.SendMessageToServer(809, new ReqDigStart { TaskNo = taskNo, DigType = (int)digType }, ResponseDigTask, false);
+    }
+
+    public void TaskReward(int taskNo)// 811 请求
+    {
+        MessageSender.SendMessageToServer(811, new ReqDigInfo { TaskNo = taskNo }, ResponseDigTask, false);
+    }
+
+    private void ResponseDigTask(ResponseMessage msg)// 808、810、812 响应
+    {
+        if (msg.status == 0)
+        {
+            var res = ResDigTask.Descriptor.Parser.ParseFrom(msg.data) as ResDigTask;
+            Vitality = res.Vitality;
+            if (res.Currency != null)
+            {
+                Gold = res.Currency.Gold;
+                Diamond = res.Currency.Diamond;
+            }
+
+            digTasks[res.Task.TaskNo] = new DigTaskEntity(res.Task);
+            OnWorkerStatusChange?.Invoke(res.Task.TaskNo);
+        }
+        else
+        {
+            DebugUtil.LogError("挖宝任务：" + msg.status);
+        }
+    }
+
+    #endregion
+
+    #region 鉴钞下注
+
+    /// <summary>
+    /// 最近一期的开奖结果，没有时为 null
+    /// </summary>
+    public LotteryResult LotteryResultInfo { get; private set; }
+
+    public void RequestIdentifyInfo()// 813 请求
+    {
+        MessageSender.SendMessageToServer(813, null, ResponseIdentifyInfo, true);
+    }
+
+    public void IdentifyBet(int number)// 815 请求
+    {
+        MessageSender.SendMessageToServer(815, new ReqIdentifyBet { Number = number }, ResponseIdentifyInfo, false);
+    }
+
+    public void GetIdentifyBonus()// 817 请求
+    {
+        MessageSender.SendMessageToServer(817, null, ResponseIdentifyInfo, false);
+    }
+
+    private void ResponseIdentifyInfo(ResponseMessage msg)// 814、816、818 响应
+    {
+        if (msg.status == 0)
+        {
+            var res = ResIdentifyInfo.Descriptor.Parser.ParseFrom(msg.data) as ResIdentifyInfo;
+            IdentifyStatus = res.Status;
+            IdentifyStamp = res.Stamp;
+            IdentifyNumber = res.Number;
+            IdentifyPoolAmount = res.PoolAmount;
+            LotteryResultInfo = res.Result == null ? null : new LotteryResult(res.Result);
+            if (res.Currency != null)
+            {
+                Gold = res.Currency.Gold;
+                Diamond = res.Currency.Diamond;
+            }
+
+            IdentifyInfoChange?.Invoke();
+        }
+        else
+        {
+            DebugUtil.LogError("鉴钞：" + msg.status);
+        }
+    }
+
     #endregion
 }

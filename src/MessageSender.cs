@@ -26,12 +26,14 @@ public class MessageSender : MonoBehaviour
     static string _uuid = "";
     static string _url = "http://203.0.113.10:7773/";
     /// <summary>
-    /// Each call makes its own GameObject to run the request coroutine. That object is destroyed
-    /// when the request ends, except on status 999.
+    /// Each call makes its own GameObject to run the request coroutine, kept across a scene load so
+    /// the reply still reaches its handler. That object is destroyed when the request ends, except
+    /// on status 999.
     /// </summary>
     public static void SendMessageToServer(short cmd,IMessage message, Action<ResponseMessage> handler, bool unCheck = false)
     {
         var go = new GameObject();
+        DontDestroyOnLoad(go);
         var sender = go.AddComponent<MessageSender>();
         go.name = "message_" + cmd;
         sender.SendRequest(cmd, message, handler);

@@ -62,11 +62,11 @@ public class RoleDeadUI : UIBaseView
     {
         if(adType == 1)
         {
-            SingleTonBase<UnionPlatformSDK>.Instance.LoadRewardAd(UnionAdType.Inspire_Diamond, OnAdComplete);
+            SingleTonBase<UnionPlatformSDK>.Instance.LoadRewardAd(UnionAdType.IDENTIFYBET, OnAdComplete);
         }
         else
         {
-            SingleTonBase<UnionPlatformSDK>.Instance.LoadRewardAd(UnionAdType.Inspire_Diamond, OnAdComplete);
+            SingleTonBase<UnionPlatformSDK>.Instance.LoadRewardAd(UnionAdType.IDENTIFYBET, OnAdComplete);
         }
     }
 

@@ -231,6 +231,14 @@ public static class TalkingDataGameAnalyticsSDK {
     public static void HelpMark() {
         MarkBaseMethod("助力次数", "amount", 1);
     }
+    //挖宝任务
+    public static void TreasureMark() {
+        MarkBaseMethod("挖宝任务次数", "amount", 1);
+    }
+    //夺宝任务
+    public static void IndianaMark() {
+        MarkBaseMethod("夺宝任务次数", "amount", 1);
+    }
 
     private static void MarkBaseMethod(string enventName, string key, object value) {
         DebugUtil.LogErrorFormat("---打点--- enventName：{0}，key：{1}，value：{2}", enventName, key, value);

@@ -14,6 +14,11 @@ public class UIWindowManager : SingleTonBase<UIWindowManager>
 
     [SerializeField]
     public MuseumMainUI mainUI;     //主界面
+
+    [SerializeField]
+    UIBaseView strengthUI;          //体力界面
+
+    public UIBaseView GetStrengthUI => strengthUI;
     /// <summary>
     /// UI camera used for the raycast and world-to-screen conversion.
     /// </summary>

@@ -101,9 +101,9 @@ public class WabaoUI : UIBaseView
     {
         Close();
         if(role.taskType == DigTaskEntity.TaskType.Farmer){
-            UnionPlatformSDK.Instance.LoadRewardAd(UnionAdType.AD_TYPE_REWARD2, OnAdPlayCompelete, 1, true);
+            UnionPlatformSDK.Instance.LoadRewardAd(UnionAdType.MAPTREASURE, OnAdPlayCompelete, 1, true);
         }else{
-            UnionPlatformSDK.Instance.LoadRewardAd(UnionAdType.AD_TYPE_REWARD3, OnAdPlayCompelete, 1, true);
+            UnionPlatformSDK.Instance.LoadRewardAd(UnionAdType.MAPTREASURE, OnAdPlayCompelete, 1, true);
         }
     }
 

@@ -21,6 +21,12 @@ namespace Server
         public long GroundTime, DigAdCd, FieldAdCd;
         public Dictionary<int, int> Tiers = new Dictionary<int, int>();
         public List<(long Time, int Id)> History = new List<(long, int)>();
+        // 其他玩法：跑酷1、接宝2的次数与看广告次数（按玩法号），飞镖，体力，挖宝任务，鉴钞下注
+        public int[] Plays, PlayAds;
+        public int Dart, Vitality, Bet = -1;
+        public long DartCd, BetTime;
+        internal Dictionary<int, DigTask> Tasks = new Dictionary<int, DigTask>();
+        internal LotteryResult Lottery;
     }
 
     sealed class ExhibitionRow
@@ -35,6 +41,12 @@ namespace Server
         public int id, typeStage, index, needMoney;
     }
 
+    sealed class ConfigRow
+    {
+        public int id;
+        public string configure;
+    }
+
     sealed class ItemRow
     {
         public int id, type;
@@ -44,6 +56,7 @@ namespace Server
     sealed class GameServer
     {
         const int ShovelsPerRound = 10, AdShovels = 5, DigAdsPerDay = 5, AdCdMs = 60000, AdDiamonds = 10, DayMs = 86400000;
+        const int MaxVitality = 100, DartCdMs = 600000, DigMs = 600000, DigRestMs = 300000, HourMs = 3600000, IdentifyPool = 100000;
 
         public static long Now => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 
@@ -52,6 +65,7 @@ namespace Server
         readonly ServerSettings settings;
         readonly ExhibitionRow[] exhibitions = Table<ExhibitionRow>("ExhibitionData");
         readonly ExchangeRow[] exchanges = Table<ExchangeRow>("ExchangeData");
+        readonly ConfigRow[] configs = Table<ConfigRow>("ConfigureData");
         readonly ItemRow coin, diamond;
         int nextId = 100001;
 
@@ -101,6 +115,10 @@ namespace Server
                     a.Day = day;
                     a.AdDailyWatchCount = 0;
                     a.DigAdLeft = DigAdsPerDay;
+                    a.Plays = new[] { 0, Config(36), Config(36) };
+                    a.PlayAds = new[] { 0, Config(37), Config(37) };
+                    a.Dart = Config(11);
+                    a.Vitality = MaxVitality;
                 }
                 var e = exhibitions.First(x => x.id == a.Exhibition);
                 switch (cmd)
@@ -169,6 +187,55 @@ namespace Server
                         if (amount <= 0 || amount > a.UndrawnBonus) return (2, null);
                         a.UndrawnBonus -= amount;
                         return (0, null);
+                    case 801:
+                        var g = ReqGameAdTicket.Parser.ParseFrom(body).GameType;
+                        if (a.PlayAds[g] <= 0) return (1, null);
+                        a.PlayAds[g]--;
+                        a.Plays[g]++;
+                        return Ok(new ResGameTimes { GameType = g, Num = a.Plays[g], AdNum = a.PlayAds[g] });
+                    case 803:
+                        // 金币按客户端的总数，不超过本玩法上限；看视频领取乘配置43
+                        var calc = ReqGameCalc.Parser.ParseFrom(body);
+                        if (a.Plays[calc.GameType] <= 0) return (1, null);
+                        a.Plays[calc.GameType]--;
+                        a.Gold += Math.Clamp(calc.TotalCoin, 0, Config(calc.GameType == 1 ? 48 : 49)) * (calc.CalcType == 2 ? Config(43) : 1);
+                        return Ok(new ResGameCalc { GameType = calc.GameType, CalcType = calc.CalcType, Currency = Money(a) });
+                    case 805:
+                        if (a.DartCd > now) return (1, null);
+                        if (a.Dart <= 0) return (2, null);
+                        a.Dart--;
+                        a.DartCd = now + DartCdMs;
+                        a.Gold += e.goldBase * 10;
+                        return Ok(new ResDart { Dart = a.Dart, CoolDown = a.DartCd, Currency = Money(a) });
+                    case 807:
+                        return Ok(new ResDigTask { Task = Task(a, ReqDigInfo.Parser.ParseFrom(body).TaskNo), Vitality = a.Vitality });
+                    case 809:
+                        return DigStart(a, e, ReqDigStart.Parser.ParseFrom(body));
+                    case 811:
+                        var done = Task(a, ReqDigInfo.Parser.ParseFrom(body).TaskNo);
+                        if (done.Status != 4) return (1, null);
+                        foreach (var i in done.Items)
+                            if (i.ItemId == coin.id) a.Gold += i.Count;
+                            else a.Diamond += i.Count;
+                        done.Items.Clear();
+                        done.Status = 1;
+                        done.FinishTimeStamp = now + DigRestMs;
+                        return Ok(new ResDigTask { Task = done, Vitality = a.Vitality, Currency = Money(a) });
+                    case 813:
+                        return Ok(Identify(a));
+                    case 815:
+                        var draw = Identify(a).Stamp;
+                        if (a.Bet >= 0) return (1, null);
+                        a.Bet = ReqIdentifyBet.Parser.ParseFrom(body).Number;
+                        a.BetTime = draw;
+                        return Ok(Identify(a));
+                    case 817:
+                        if (a.Lottery?.YourResult != 1) return (1, null);
+                        a.Gold += a.Lottery.WinnerBonus;
+                        a.Lottery = null;
+                        var info = Identify(a);
+                        info.Currency = Money(a);
+                        return Ok(info);
                 }
                 Console.WriteLine("Server stand-in: no answer for cmd " + cmd);
                 return (500, null);
@@ -176,6 +243,43 @@ namespace Server
         }
 
         static (int, byte[]) Ok(IMessage m) => (0, m.ToByteArray());
+
+        int Config(int id) => int.Parse(configs.First(c => c.id == id).configure);
+
+        // 任务号即卡片序号：双数是挖宝人(1)，单数是盗宝人(2)；挖宝中的任务到时就算挖完(4)
+        static DigTask Task(Account a, int no)
+        {
+            if (!a.Tasks.TryGetValue(no, out var t)) a.Tasks[no] = t = new DigTask { TaskNo = no, DigRole = no % 2 + 1, Status = 2 };
+            if (t.Status == 3 && t.FinishTimeStamp <= Now) t.Status = 4;
+            return t;
+        }
+
+        // 空闲或休息完的任务花配置5/6的体力开挖：挖宝人挖金币，盗宝人夺钻石；看视频的宝图挖宝立即挖完
+        (int, byte[]) DigStart(Account a, ExhibitionRow e, ReqDigStart r)
+        {
+            var t = Task(a, r.TaskNo);
+            var cost = Config(t.DigRole == 1 ? 5 : 6);
+            if (t.Status != 2 && (t.Status != 1 || t.FinishTimeStamp > Now)) return (1, null);
+            if (a.Vitality < cost) return (2, null);
+            a.Vitality -= cost;
+            t.Status = 3;
+            t.FinishTimeStamp = r.DigType == 2 ? Now : Now + DigMs;
+            t.Items.Add(t.DigRole == 1 ? new ItemInfo { ItemId = coin.id, Count = e.goldBase * 10 } : new ItemInfo { ItemId = diamond.id, Count = (int)diamond.coefficient });
+            return Ok(new ResDigTask { Task = t, Vitality = a.Vitality });
+        }
+
+        // 鉴钞整点开奖，离整点不到15分钟的下注算下一个整点；开奖号由开奖时刻定，猜中四位得奖池
+        ResIdentifyInfo Identify(Account a)
+        {
+            if (a.Bet >= 0 && a.BetTime <= Now)
+            {
+                var win = new Random((int)(a.BetTime / 1000)).Next(10000);
+                var won = a.Bet == win ? 1 : 0;
+                a.Lottery = new LotteryResult { WinTime = a.BetTime, WinNumber = win, WinnerCount = won, WinnerBonus = won * IdentifyPool, YourNumber = a.Bet, YourResult = won };
+                a.Bet = -1;
+            }
+            return new ResIdentifyInfo { Status = 1, Stamp = a.Bet >= 0 ? a.BetTime : (Now + 900000) / HourMs * HourMs + HourMs, Number = a.Bet, PoolAmount = IdentifyPool, Result = a.Lottery };
+        }
 
         static Currency Money(Account a) => new Currency { Gold = a.Gold, Diamond = a.Diamond };
 

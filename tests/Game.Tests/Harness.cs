@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Server;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -34,7 +36,8 @@ public static class Play
     {
         EngineHost.Reset();
         MainGame.Instance.Dispose();
-        EngineHost.Output = null;
+        EngineHost.Output = EngineHost.Log = null;
+        AndroidDevice.DeviceId = "device-" + Guid.NewGuid().ToString("N")[..12];
         EngineHost.PlayerPrefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
     }
 
@@ -45,4 +48,84 @@ public static class Play
     {
         Assert.True(EngineHost.RunUntil(condition, maxFrames));
     }
+
+    public static bool Shown(string path)
+    {
+        var go = EngineHost.Find(path);
+        return go && go.activeInHierarchy;
+    }
+
+    public static string Text(string path) => EngineHost.Find(path).GetComponent<UnityEngine.UI.Text>().text;
+
+    /// <summary>
+    /// Taps the object once it shows and its behaviours have started, as a player would.
+    /// </summary>
+    public static void Tap(string path)
+    {
+        Until(() => Shown(path));
+        EngineHost.Step(2);
+        EngineHost.Tap(path);
+    }
+
+    /// <summary>
+    /// The start as example/ joins it: both scenes registered and Start loaded, until the login buttons show.
+    /// </summary>
+    public static void Boot()
+    {
+        Scenes.Register();
+        SceneManager.LoadScene("Start");
+        Until(() => Shown("Canvas/Login/btnVisitor"));
+    }
+
+    /// <summary>
+    /// Drags the slider to value once it shows, as a finger would.
+    /// </summary>
+    public static void Slide(string path, float value)
+    {
+        Until(() => Shown(path));
+        EngineHost.Step(2);
+        EngineHost.Find(path).GetComponent<UnityEngine.UI.Slider>().value = value;
+    }
+
+    static int players;
+
+    /// <summary>
+    /// This device's player logged in by the given button and in the museum with its main bar shown; with setup, the
+    /// server holds that player's state before the login.
+    /// </summary>
+    public static Account EnterMuseum(ServerFixture fixture, Action<Account> setup = null, string button = "Canvas/Login/btnVisitor")
+    {
+        if (setup != null)
+        {
+            var id = "p" + ++players;
+            var a = new Account { Id = id, User = AndroidDevice.DeviceId, Name = "游客" + id, Token = Guid.NewGuid().ToString("N"), GroundTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() };
+            setup(a);
+            lock (fixture.Server.Accounts) fixture.Server.Accounts[id] = a;
+        }
+        Boot();
+        Tap(button);
+        Until(() => SceneManager.GetActiveScene().name == "Museum");
+        EngineHost.Step();
+        Until(() => Shown("Canvas/Main/btnTixian"));
+        return fixture.Server.Accounts[MainGame.Instance.UUID];
+    }
+
+    /// <summary>
+    /// A logged-in player as GameStart leaves one (web login and ReqLogin through LanmerixWebLogin, MainGame.Init,
+    /// the ad pools), in the "Museum" scene that the test registered.
+    /// </summary>
+    public static void Login(ServerFixture fixture)
+    {
+        new GameObject("TimeManager").AddComponent<TimeManager>();
+        new GameObject("SDKManager").AddComponent<SDKManager>();
+        var login = new LanmerixWebLogin(fixture.Server.HttpBase);
+        new GameObject("login").AddComponent<Host>().StartCoroutine(login.Login(Guid.NewGuid().ToString("N"), "", new LoginExtraInfo()));
+        Until(() => login.humanInfo != null);
+        MainGame.Instance.Init(login.humanInfo, null);
+        MainGame.Instance.AdCodeIds = new List<AdInfoVO> { new AdInfoVO { _platform = "androidCodeIds" } };
+        AdManager.Instance.Init();
+        Until(() => SceneManager.GetActiveScene().name == "Museum");
+    }
+
+    sealed class Host : MonoBehaviour { }
 }

@@ -226,8 +226,16 @@ public static class Scenes
         Comp<RecordItem>("Canvas/Hongbao/record/item", false);
 
         Comp<ResultPanel>("Canvas/Fenxiang/result", false);
-        Comp<ScrollViewportExtend>("Canvas/Fenxiang/result/scroll");
-        Comp<FriendItem>("Canvas/Fenxiang/result/scroll/item", false).sprBgs = new Sprite[2];
+        var friend = Comp<FriendItem>("Canvas/Fenxiang/result/scroll/item", false);
+        Set(Comp<ScrollViewportExtend>("Canvas/Fenxiang/result/scroll"), "item", friend.gameObject);
+        (friend.sprBgs, friend.redBags) = (new Sprite[2], new RedBagItem[3]);
+        for (int i = 0; i < friend.redBags.Length; i++)
+        {
+            var bag = friend.redBags[i] = Comp<RedBagItem>("Canvas/Fenxiang/result/scroll/item/redBag" + i);
+            (bag.sprBg, bag.goTags) = (new Sprite[2], new GameObject[2]);
+            bag.txtFCanGetNum = Comp<Text>("Canvas/Fenxiang/result/scroll/item/redBag" + i + "/fCanGetNum");
+            Comp<Outline>("Canvas/Fenxiang/result/scroll/item/redBag" + i + "/fCanGetNum");
+        }
 
         Comp<Text>("Canvas/Setting/service").text = "1551";
         Comp<MultilingualText>("Canvas/Setting/service");

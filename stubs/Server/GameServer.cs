@@ -1,6 +1,7 @@
 // Stand-in for the game server: accounts in memory and the answer to each protobuf message, by the game's own tables.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
@@ -12,7 +13,7 @@ namespace Server
 {
     public sealed class Account
     {
-        public string Id, User, Name, Token;
+        public string Id, User, Name, Token, Inviter;
         public long Gold = 300, Diamond;
         public int Exhibition = 1, Shovels, Digs, GuideId, Day, AdDailyWatchCount, DigAdLeft, UndrawnBonus;
         public bool Unlock = true, DigAdThisRound;
@@ -38,7 +39,7 @@ namespace Server
 
     sealed class ExchangeRow
     {
-        public int id, typeStage, index, needMoney;
+        public int id, typeStage, index, needMoney, getMoney;
     }
 
     sealed class ConfigRow
@@ -68,6 +69,7 @@ namespace Server
         readonly ConfigRow[] configs = Table<ConfigRow>("ConfigureData");
         readonly ItemRow coin, diamond;
         int nextId = 100001;
+        string nextInviter;
 
         public GameServer(ServerSettings settings)
         {
@@ -88,9 +90,21 @@ namespace Server
                 if (a == null)
                 {
                     var id = (nextId++).ToString();
-                    a = Accounts[id] = new Account { Id = id, User = username, Name = "游客" + id, Token = Guid.NewGuid().ToString("N"), GroundTime = Now };
+                    a = Accounts[id] = new Account { Id = id, User = username, Name = "游客" + id, Token = Guid.NewGuid().ToString("N"), GroundTime = Now, Inviter = nextInviter };
+                    nextInviter = null;
                 }
                 return a;
+            }
+        }
+
+        // A friend opening the shared link makes its owner the inviter of the next new account.
+        public bool Invite(string id)
+        {
+            lock (Accounts)
+            {
+                if (!Accounts.ContainsKey(id)) return false;
+                nextInviter = id;
+                return true;
             }
         }
 
@@ -181,7 +195,7 @@ namespace Server
                         a.AdDailyWatchCount++;
                         return Ok(Human(a));
                     case 701:
-                        return Ok(new ResInvitationInfo { UndrawnBonus = a.UndrawnBonus });
+                        return Ok(Invitation(a));
                     case 703:
                         var amount = ReqInvitationWithdraw.Parser.ParseFrom(body).Amount;
                         if (amount <= 0 || amount > a.UndrawnBonus) return (2, null);
@@ -281,6 +295,23 @@ namespace Server
             return new ResIdentifyInfo { Status = 1, Stamp = a.Bet >= 0 ? a.BetTime : (Now + 900000) / HourMs * HourMs + HourMs, Number = a.Bet, PoolAmount = IdentifyPool, Result = a.Lottery };
         }
 
+        // Configs 19 and 20: the friend's total cash-out and the inviter's bonus per reward slot, in yuan; here in fen.
+        int[] Slots(int id) => configs.First(c => c.id == id).configure.Split(';')[0].Split(',').Select(y => (int)(decimal.Parse(y, CultureInfo.InvariantCulture) * 100)).ToArray();
+
+        int CashedOut(Account a) => a.History.Sum(h => exchanges.First(x => x.id == h.Id).getMoney);
+
+        HumanSimpleInfo Simple(Account a) => new HumanSimpleInfo { Name = a.Name, Avatar = Avatar };
+
+        // Stage 0 is the invitation itself; stage k counts 2 once the friend's cash-out reached slot k, else 1.
+        ResInvitationInfo Invitation(Account a)
+        {
+            var r = new ResInvitationInfo { Inviter = a.Inviter == null ? null : Simple(Accounts[a.Inviter]), UndrawnBonus = a.UndrawnBonus };
+            var need = Slots(19);
+            foreach (var f in Accounts.Values.Where(x => x.Inviter == a.Id))
+                r.Invitees.Add(new InviteeInfo { HumanSimpleInfo = Simple(f), Stages = { Enumerable.Range(0, need.Length + 1).Select(k => new ItemInfo { ItemId = k, Count = k > 0 && CashedOut(f) >= need[k - 1] ? 2 : 1 }) } });
+            return r;
+        }
+
         static Currency Money(Account a) => new Currency { Gold = a.Gold, Diamond = a.Diamond };
 
         static ResExhibitionInfo Info(Account a) => new ResExhibitionInfo { ExhibitionId = a.Exhibition, Items = { a.Items }, Unlock = a.Unlock };
@@ -323,6 +354,8 @@ namespace Server
             if (a.Diamond < row.needMoney) return (2, null);
             a.Diamond -= row.needMoney;
             a.Tiers[stage] = tier + 1;
+            var before = CashedOut(a);
+            if (a.Inviter != null) Accounts[a.Inviter].UndrawnBonus += Slots(19).Zip(Slots(20)).Where(s => before < s.First && before + row.getMoney >= s.First).Sum(s => s.Second);
             a.History.Add((Now, row.id));
             return Ok(new ResExchangeOperate { TypeStage = new ItemInfo { ItemId = stage, Count = tier + 1 }, Currency = Money(a) });
         }

@@ -51,6 +51,7 @@ namespace Server
             app.MapGet("/serverlist.json", () => Json(s.ServerList()));
             app.MapGet("/notice/maintain.json", () => Json(new { languages = new { CN = Des("服务器维护中", "服务器正在维护，请稍后再试。"), EN = Des("Maintenance", "The server is under maintenance. Please try again later.") } }));
             app.MapGet("/avatar.png", () => Results.Bytes(Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC"), "image/png"));
+            app.MapGet("/share/invite/{id}", (string id) => s.Game.Invite(id) ? Results.Text("好友邀请你一起来挖宝：下载游戏并登录即可。") : Results.NotFound());
             app.MapPost("/auth/login", async (HttpRequest r) => Json(s.WebLogin((await r.ReadFormAsync())["username"])));
             app.MapPost("/", s.GameMessage);
             app.StartAsync().GetAwaiter().GetResult();

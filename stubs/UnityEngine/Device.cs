@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: the Java bridge, answered by a plain stand-in of the phone and its native SDKs.
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
@@ -43,7 +44,13 @@ namespace UnityEngine
     {
         static AndroidJavaObject activity, manager;
         public static string CallbackObject { get; set; } = "SDKManager";
-        public static string DeviceId { get; set; } = "device-" + Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName)))[..12].ToLowerInvariant();
+        static string deviceId;
+        // Each phone has its own storage: the id follows the machine and the PlayerPrefs file.
+        public static string DeviceId
+        {
+            get => deviceId ??= "device-" + Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + Path.GetFullPath(EngineHost.PlayerPrefsFile))))[..12].ToLowerInvariant();
+            set => deviceId = value;
+        }
         public static bool WeChatInstalled { get; set; } = true;
         public static string LastShare { get; private set; }
 

@@ -110,4 +110,23 @@ public class StartSceneTests
             fixture.Server.Settings.Maintenance = false;
         }
     }
+
+    [Fact]
+    public void AVersionRefusedAtLoginOpensTheUpdateWindow()
+    {
+        Play.Reset();
+        Play.Boot();
+        fixture.Server.Settings.MinClientVersion = "0.5";
+        try
+        {
+            Play.Tap("Canvas/Login/btnVisitor");
+            Play.Until(() => Play.Shown("Canvas/VersionInfo"));
+            Assert.Equal("Start", SceneManager.GetActiveScene().name);
+            Assert.Empty(EngineHost.Errors);
+        }
+        finally
+        {
+            fixture.Server.Settings.MinClientVersion = "0.4";
+        }
+    }
 }

@@ -1,3 +1,4 @@
+using System.Net.Http;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -45,16 +46,37 @@ public class WindowTests
     public void InviteSharesTheLinkAndWithdrawsTheBonus()
     {
         Play.Reset();
-        var player = Play.EnterMuseum(fixture, button: "Canvas/Login/btnWeChat");
-        lock (fixture.Server.Accounts) player.UndrawnBonus = 150;
+        var inviter = Play.EnterMuseum(fixture, button: "Canvas/Login/btnWeChat");
+        var prefs = EngineHost.PlayerPrefsFile;
         Play.Tap("Canvas/Main/btnInvite");
         Play.Tap("Canvas/Fenxiang/btnShare");
-        Assert.EndsWith("share/invite/" + player.Id, AndroidDevice.LastShare);
+        var url = AndroidDevice.LastShare.Split(" | ")[2];
+        Assert.Equal(fixture.Server.HttpBase + "share/invite/" + inviter.Id, url);
+        using (var http = new HttpClient()) Assert.True(http.Send(new HttpRequestMessage(HttpMethod.Get, url)).IsSuccessStatusCode);
+        Assert.Empty(EngineHost.Errors);
+
+        Play.Reset();
+        var friend = Play.EnterMuseum(fixture);
+        lock (fixture.Server.Accounts) friend.Diamond = 300;
+        Play.Tap("Canvas/Main/btnTixian");
+        Play.Tap("Canvas/Hongbao/tixianBtn");
+        Play.Tap("Canvas/Hongbao/confirm/btnConfirm");
+        Play.Until(() => Play.Shown("Canvas/MessageShow/toast(Clone)"));
+        Assert.Empty(EngineHost.Errors);
+
+        Play.Reset();
+        EngineHost.PlayerPrefsFile = prefs;
+        Scenes.Register();
+        SceneManager.LoadScene("Start");
+        Play.Until(() => SceneManager.GetActiveScene().name == "Museum");
+        EngineHost.Step();
+        Play.Tap("Canvas/Main/btnInvite");
         Play.Tap("Canvas/Fenxiang/btnResult");
-        Assert.Equal("￥1.5", Play.Text("Canvas/Fenxiang/result/txtCanGetMoneyNum"));
+        Assert.Equal(friend.Name, Play.Text("Canvas/Fenxiang/result/scroll/content/00/texName"));
+        Assert.Equal("￥" + 10 * 0.01f, Play.Text("Canvas/Fenxiang/result/txtCanGetMoneyNum")); // config 20's first slot, 0.1 yuan
         Play.Tap("Canvas/Fenxiang/result/getMoneyBtn");
         Play.Until(() => Play.Text("Canvas/Fenxiang/result/txtCanGetMoneyNum") == "￥0");
-        Assert.Equal(0, player.UndrawnBonus);
+        Assert.Equal(0, inviter.UndrawnBonus);
         Assert.Equal("提现成功，请到微信查收", Play.Text("Canvas/MessageShow/toast(Clone)"));
         Play.Tap("Canvas/Fenxiang/result/closeBtn");
         Assert.False(Play.Shown("Canvas/Fenxiang"));

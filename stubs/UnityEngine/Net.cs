@@ -121,12 +121,9 @@ namespace UnityEngine
 
     public static class JsonUtility
     {
-        static readonly JsonSerializerOptions plain = Options(false), pretty = Options(true);
-
-        static JsonSerializerOptions Options(bool indent) => new()
+        static readonly JsonSerializerOptions plain = new()
         {
             IncludeFields = true,
-            WriteIndented = indent,
             TypeInfoResolver = new DefaultJsonTypeInfoResolver
             {
                 Modifiers =
@@ -148,7 +145,7 @@ namespace UnityEngine
             }
         };
 
-        public static string ToJson(object obj, bool prettyPrint = false) => obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : plain);
+        public static string ToJson(object obj) => obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), plain);
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
         internal static object FromJson(string json, Type type) => string.IsNullOrEmpty(json) ? null : JsonSerializer.Deserialize(json, type, plain);
     }

@@ -16,6 +16,7 @@ static class Program
     static void Main()
     {
         EngineHost.Output = Console.Out;
+        EngineHost.Log = Console.Error;
         Scenes.Register();
         SceneManager.LoadScene("Start");
         var lines = new ConcurrentQueue<string>();

@@ -1,11 +1,18 @@
-using System;
+using UnityEngine;
 
 public class ConfigueDataManager : DataManagerBase<ConfigueDataManager, ConfigureVO>
 {
-    protected override string AssetPath => "Data/ConfigureData";
+	protected override string AssetPath => "Data/ConfigureData";
 
-    public ConfigureData GetConfigueData(int id)
-    {
-        return Array.Find(base.data.configure, c => c.id == id);
-    }
+	public ConfigureData GetConfigueData(int id)
+	{
+		for (int i = 0; i < base.data.configure.Length; i++)
+		{
+			if (base.data.configure[i].id == id)
+			{
+				return base.data.configure[i];
+			}
+		}
+		return null;
+	}
 }

@@ -493,6 +493,19 @@ public System.Action OnGoldChange;
             MoneyProducer = humanInfo.Mp;
         }
 
+        foreach (var times in humanInfo.GameTimes)
+        {
+            //跑酷、接宝次数
+            GameTimesChanged(times);
+        }
+
+        if (humanInfo.Dart != null)
+        {
+            //飞镖
+            DartCoolDown = humanInfo.Dart.CoolDown;
+            Dart = humanInfo.Dart.Dart;
+        }
+
         if (humanInfo.Avatar != null)
         {
             // The avatar is written straight into PlayerData and raises no event.
@@ -1369,21 +1382,25 @@ public System.Action OnGoldChange;
     {
         if (msg.status == 0)
         {
-            var res = ResGameTimes.Descriptor.Parser.ParseFrom(msg.data) as ResGameTimes;
-            if (res.GameType == 1)
-            {
-                PaokuAdNum = res.AdNum;
-                PaoKuNum = res.Num;
-            }
-            else
-            {
-                JieBaoAdNum = res.AdNum;
-                JieBaoNum = res.Num;
-            }
+            GameTimesChanged(ResGameTimes.Descriptor.Parser.ParseFrom(msg.data) as ResGameTimes);
         }
         else
         {
             DebugUtil.LogError("看广告加游戏次数：" + msg.status);
+        }
+    }
+
+    private void GameTimesChanged(ResGameTimes res)
+    {
+        if (res.GameType == 1)
+        {
+            PaokuAdNum = res.AdNum;
+            PaoKuNum = res.Num;
+        }
+        else
+        {
+            JieBaoAdNum = res.AdNum;
+            JieBaoNum = res.Num;
         }
     }
 
@@ -1394,7 +1411,8 @@ public System.Action OnGoldChange;
     }
 
     /// <summary>
-    /// The reply carries no play count, so the play is taken off locally. onDone runs only on success.
+    /// The reply carries no play count, so the play is taken off locally. A refused result still runs onDone, so the
+    /// window ends the run as on success.
     /// </summary>
     private void ResponseGameCalc(ResponseMessage msg, Action onDone)// 804 响应
     {
@@ -1418,6 +1436,8 @@ public System.Action OnGoldChange;
         else
         {
             DebugUtil.LogError("小游戏结算：" + msg.status);
+            if (onDone != null)
+                onDone();
         }
     }
 

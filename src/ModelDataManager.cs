@@ -1,11 +1,18 @@
-using System;
+using UnityEngine;
 
 public class ModelDataManager : DataManagerBase<ModelDataManager, ModelVO>
 {
-    protected override string AssetPath => "Data/ModelData";
+	protected override string AssetPath => "Data/ModelData";
 
-    public ModelData GetModelData(int id)
-    {
-        return Array.Find(base.data.model, m => m.id == id);
-    }
+	public ModelData GetModelData(int id)
+	{
+		for (int i = 0; i < base.data.model.Length; i++)
+		{
+			if (base.data.model[i].id == id)
+			{
+				return base.data.model[i];
+			}
+		}
+		return null;
+	}
 }

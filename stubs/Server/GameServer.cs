@@ -339,7 +339,9 @@ namespace Server
                 Currency = Money(a),
                 FieldAd = new AdStatus { AdType = 1, Cd = a.FieldAdCd },
                 DigAd = new AdStatus { Count = a.DigAdLeft, Cd = a.DigAdCd },
-                Mp = new MoneyProducer { Ground = (long)a.Ground, Pool = Pool(a), EndTimestamp = Now + 600000 }
+                Mp = new MoneyProducer { Ground = (long)a.Ground, Pool = Pool(a), EndTimestamp = Now + 600000 },
+                GameTimes = { new[] { 1, 2 }.Select(g => new ResGameTimes { GameType = g, Num = a.Plays[g], AdNum = a.PlayAds[g] }) },
+                Dart = new ResDart { Dart = a.Dart, CoolDown = a.DartCd }
             };
         }
 

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: attributes, screen, application, input and the inert parts (camera, physics, renderers, animation).
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -192,6 +193,45 @@ namespace UnityEngine
         public Vector3 center, size = Vector3.one;
     }
     public class Collider2D : Behaviour { }
+
+    /// <summary>
+    /// A box in its object's space. Two that begin to overlap send OnTriggerEnter2D to the enabled behaviours of both
+    /// objects, each with the other's collider, as a trigger does; no physics, stay or exit.
+    /// </summary>
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = new(1, 1), offset;
+        static HashSet<(BoxCollider2D, BoxCollider2D)> touching = new();
+
+        (float x0, float y0, float x1, float y1) Bounds()
+        {
+            Vector3 a = transform.TransformPoint((Vector3)offset - (Vector3)size / 2), b = transform.TransformPoint((Vector3)offset + (Vector3)size / 2);
+            return (Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Max(a.x, b.x), Math.Max(a.y, b.y));
+        }
+
+        internal static void Contacts()
+        {
+            var boxes = EngineHost.objects.Where(g => g.Live && g.activeInHierarchy).SelectMany(g => g.comps.OfType<BoxCollider2D>()).Where(c => c.enabled).ToList();
+            var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
+            for (int i = 0; i < boxes.Count; i++)
+                for (int j = i + 1; j < boxes.Count; j++)
+                {
+                    var (a, b) = (boxes[i].Bounds(), boxes[j].Bounds());
+                    if (a.x0 > b.x1 || b.x0 > a.x1 || a.y0 > b.y1 || b.y0 > a.y1) continue;
+                    now.Add((boxes[i], boxes[j]));
+                    if (touching.Contains((boxes[i], boxes[j])) || touching.Contains((boxes[j], boxes[i]))) continue;
+                    Enter(boxes[i], boxes[j]);
+                    Enter(boxes[j], boxes[i]);
+                }
+            touching = now;
+        }
+
+        static void Enter(BoxCollider2D self, BoxCollider2D other)
+        {
+            foreach (var b in self.go.comps.OfType<MonoBehaviour>().ToList())
+                if (b.isActiveAndEnabled && !b.dead) EngineHost.Call(b, "OnTriggerEnter2D", other);
+        }
+    }
     public class Collision2D { }
 }
 

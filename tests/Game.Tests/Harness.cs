@@ -27,8 +27,22 @@ public sealed class ServerFixture : IDisposable
 [CollectionDefinition("server")]
 public class ServerCollection : ICollectionFixture<ServerFixture> { }
 
+/// <summary>
+/// A test of the game: the PlayerPrefs files it made are removed when it ends.
+/// </summary>
+public abstract class PlayTest : IDisposable
+{
+    public void Dispose()
+    {
+        foreach (var file in Play.PrefsFiles) File.Delete(file);
+        Play.PrefsFiles.Clear();
+    }
+}
+
 public static class Play
 {
+    internal static readonly List<string> PrefsFiles = new();
+
     /// <summary>
     /// A fresh engine with nothing printed, an empty PlayerPrefs file and no game state.
     /// </summary>
@@ -39,6 +53,7 @@ public static class Play
         EngineHost.Output = EngineHost.Log = null;
         AndroidDevice.DeviceId = "device-" + Guid.NewGuid().ToString("N")[..12];
         EngineHost.PlayerPrefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
+        PrefsFiles.Add(EngineHost.PlayerPrefsFile);
     }
 
     /// <summary>
@@ -95,13 +110,7 @@ public static class Play
     /// </summary>
     public static Account EnterMuseum(ServerFixture fixture, Action<Account> setup = null, string button = "Canvas/Login/btnVisitor")
     {
-        if (setup != null)
-        {
-            var id = "p" + ++players;
-            var a = new Account { Id = id, User = AndroidDevice.DeviceId, Name = "游客" + id, Token = Guid.NewGuid().ToString("N"), GroundTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() };
-            setup(a);
-            lock (fixture.Server.Accounts) fixture.Server.Accounts[id] = a;
-        }
+        if (setup != null) Seed(fixture, AndroidDevice.DeviceId, setup);
         Boot();
         Tap(button);
         Until(() => SceneManager.GetActiveScene().name == "Museum");
@@ -111,15 +120,28 @@ public static class Play
     }
 
     /// <summary>
-    /// A logged-in player as GameStart leaves one (web login and ReqLogin through LanmerixWebLogin, MainGame.Init,
-    /// the ad pools), in the "Museum" scene that the test registered.
+    /// The server holds the state of the player who logs in as user.
     /// </summary>
-    public static void Login(ServerFixture fixture)
+    static void Seed(ServerFixture fixture, string user, Action<Account> setup)
     {
+        var id = "p" + ++players;
+        var a = new Account { Id = id, User = user, Name = "游客" + id, Token = Guid.NewGuid().ToString("N"), GroundTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() };
+        setup(a);
+        lock (fixture.Server.Accounts) fixture.Server.Accounts[id] = a;
+    }
+
+    /// <summary>
+    /// A logged-in player as GameStart leaves one (web login and ReqLogin through LanmerixWebLogin, MainGame.Init,
+    /// the ad pools), in the "Museum" scene that the test registered; with setup, the server holds that player's state.
+    /// </summary>
+    public static void Login(ServerFixture fixture, Action<Account> setup = null)
+    {
+        var user = Guid.NewGuid().ToString("N");
+        if (setup != null) Seed(fixture, user, setup);
         new GameObject("TimeManager").AddComponent<TimeManager>();
         new GameObject("SDKManager").AddComponent<SDKManager>();
         var login = new LanmerixWebLogin(fixture.Server.HttpBase);
-        new GameObject("login").AddComponent<Host>().StartCoroutine(login.Login(Guid.NewGuid().ToString("N"), "", new LoginExtraInfo()));
+        new GameObject("login").AddComponent<Host>().StartCoroutine(login.Login(user, "", new LoginExtraInfo()));
         Until(() => login.humanInfo != null);
         MainGame.Instance.Init(login.humanInfo, null);
         MainGame.Instance.AdCodeIds = new List<AdInfoVO> { new AdInfoVO { _platform = "androidCodeIds" } };

@@ -6,7 +6,7 @@ using Xunit;
 /// The Museum scene as example/ describes it (jobs 6-11): booths, visitors, coins, map and guide, booth window, dig board.
 /// </summary>
 [Collection("server")]
-public class MuseumTests
+public class MuseumTests : PlayTest
 {
     readonly ServerFixture fixture;
 

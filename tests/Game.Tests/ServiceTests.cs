@@ -9,7 +9,7 @@ using Xunit;
 /// What runs beside the museum's windows (jobs 15-18): ads, the daily refresh and time, network loss, toasts and texts.
 /// </summary>
 [Collection("server")]
-public class ServiceTests
+public class ServiceTests : PlayTest
 {
     readonly ServerFixture fixture;
 

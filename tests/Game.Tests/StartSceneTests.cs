@@ -7,7 +7,7 @@ using Xunit;
 /// The Start scene as example/ describes it (jobs 1-5): boot, the logins and their outcomes.
 /// </summary>
 [Collection("server")]
-public class StartSceneTests
+public class StartSceneTests : PlayTest
 {
     readonly ServerFixture fixture;
 

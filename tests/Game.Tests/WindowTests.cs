@@ -8,7 +8,7 @@ using Xunit;
 /// The museum's windows opened by their buttons on the main bar (jobs 12-14): cash-out, invitations, settings.
 /// </summary>
 [Collection("server")]
-public class WindowTests
+public class WindowTests : PlayTest
 {
     readonly ServerFixture fixture;
 

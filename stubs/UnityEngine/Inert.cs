@@ -212,11 +212,12 @@ namespace UnityEngine
         internal static void Contacts()
         {
             var boxes = EngineHost.objects.Where(g => g.Live && g.activeInHierarchy).SelectMany(g => g.comps.OfType<BoxCollider2D>()).Where(c => c.enabled).ToList();
+            var bounds = boxes.Select(c => c.Bounds()).ToList();
             var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
             for (int i = 0; i < boxes.Count; i++)
                 for (int j = i + 1; j < boxes.Count; j++)
                 {
-                    var (a, b) = (boxes[i].Bounds(), boxes[j].Bounds());
+                    var (a, b) = (bounds[i], bounds[j]);
                     if (a.x0 > b.x1 || b.x0 > a.x1 || a.y0 > b.y1 || b.y0 > a.y1) continue;
                     now.Add((boxes[i], boxes[j]));
                     if (touching.Contains((boxes[i], boxes[j])) || touching.Contains((boxes[j], boxes[i]))) continue;

@@ -192,12 +192,12 @@ public class AdManager : SingleTonBase<AdManager>
             }
 
             /// <summary>
-            /// A failed load is only logged; no reload follows until a later play or cache starts
-            /// one.
+            /// A failed load is logged and another load is started at once.
             /// </summary>
             public void OnError(int code, string message)
             {
                 DebugUtil.LogError("OnRewardError: " + message);
+                unionSDK.LoadRewardAd();
             }
             public void OnRewardVideoAdLoad(RewardVideoAd ad)
             {

@@ -173,15 +173,16 @@ public class GDTUnionSDK : SingleTonBase<GDTUnionSDK>
         }
 
         /// <summary>
-        /// The callback runs at most once and is then cleared. After that, the slot is dropped and
-        /// preloaded again.
+        /// The callback is cleared before it runs, so it runs at most once and may store the next
+        /// one. After that, the slot is dropped and preloaded again.
         /// </summary>
         public void onADClose()
         {
             if (sdk.mOnVideoComplete != null)
             {
-                sdk.mOnVideoComplete();
+                Action onComplete = sdk.mOnVideoComplete;
                 sdk.mOnVideoComplete = null;
+                onComplete();
             }
             sdk.SetGDTUnionAdPoint();
             sdk.DisposeGDTRewardAds(unionType);
@@ -201,14 +202,16 @@ public class GDTUnionSDK : SingleTonBase<GDTUnionSDK>
         }
 
         /// <summary>
-        /// Failure follows the same path as closing, so a waiting callback still runs.
+        /// Failure follows the same path as closing, so a callback waiting on this slot's shown ad
+        /// still runs.
         /// </summary>
         public void onError(int code, string message)
         {
-            if (sdk.mOnVideoComplete != null)
+            if (sdk.mOnVideoComplete != null && sdk.showType == (int)unionType + 1)
             {
-                sdk.mOnVideoComplete();
+                Action onComplete = sdk.mOnVideoComplete;
                 sdk.mOnVideoComplete = null;
+                onComplete();
             }
             sdk.SetGDTUnionAdPoint();
             sdk.DisposeGDTRewardAds(unionType);

@@ -186,11 +186,10 @@ public class LanmerixWebLogin
         using (UnityWebRequest unityWeb = UnityWebRequest.Post(url + urlBase, wwwForm))
         {
             yield return unityWeb.SendWebRequest();
-            // A non-200 reply with no error text leaves error null, so the caller may still treat
-            // the request as successful.
+            // A non-200 reply with no error text still sets error, so the caller does not log in.
             if (!string.IsNullOrEmpty(unityWeb.error) || unityWeb.responseCode != 200)
             {
-                error = unityWeb.error;
+                error = string.IsNullOrEmpty(unityWeb.error) ? "loginFailed" : unityWeb.error;
                 yield break;
             }
             LoginInfo info = JsonUtility.FromJson<LoginInfo>(unityWeb.downloadHandler.text);
@@ -227,7 +226,7 @@ public class LanmerixWebLogin
             yield return unityWeb.SendWebRequest();
             if (!string.IsNullOrEmpty(unityWeb.error) || unityWeb.responseCode != 200)
             {
-                error = unityWeb.error;
+                error = string.IsNullOrEmpty(unityWeb.error) ? "loginFailed" : unityWeb.error;
                 yield break;
             }
             MaintainNotice = unityWeb.downloadHandler.text;

@@ -27,8 +27,7 @@ public class MessageSender : MonoBehaviour
     static string _url = "http://203.0.113.10:7773/";
     /// <summary>
     /// Each call makes its own GameObject to run the request coroutine, kept across a scene load so
-    /// the reply still reaches its handler. That object is destroyed when the request ends, except
-    /// on status 999.
+    /// the reply still reaches its handler. That object is destroyed when the request ends.
     /// </summary>
     public static void SendMessageToServer(short cmd,IMessage message, Action<ResponseMessage> handler, bool unCheck = false)
     {
@@ -47,7 +46,7 @@ public class MessageSender : MonoBehaviour
     IEnumerator SendMessage(short cmd, IMessage message, Action<ResponseMessage> handler)
     {
         DebugUtil.Log("####发送消息：" + cmd + Url);
-        var request = new UnityWebRequest(Url, "POST");
+        using var request = new UnityWebRequest(Url, "POST");
         request.timeout = 30;
         request.downloadHandler = new DownloadHandlerBuffer();
 
@@ -91,6 +90,7 @@ public class MessageSender : MonoBehaviour
             {
                 // The handler is not called for status 999.
                 NetDisconnect.Instance.Open();
+                Destroy(this.gameObject);
                 yield break;
             }
 

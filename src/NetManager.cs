@@ -63,9 +63,9 @@ public class NetManager : MonoBehaviour
     {
         byte[] bytes = message.ToByteArray();
 
-        UnityWebRequest request = new UnityWebRequest(Url, "POST")
+        using UnityWebRequest request = new UnityWebRequest(Url, "POST")
         {
-            timeout = 10000,
+            timeout = 10,
             uploadHandler = new UploadHandlerRaw(bytes),
             downloadHandler = new DownloadHandlerBuffer()
         };

@@ -75,6 +75,11 @@ public class SDKManager : MonoBehaviour
 
     protected void OnDestroy()
     {
+        // An earlier instance replaced by a newer one's Awake leaves the newer one's settings alone.
+        if (_instance != this)
+        {
+            return;
+        }
         // Restores the system sleep setting that Awake overrode with NeverSleep.
         Screen.sleepTimeout = SleepTimeout.SystemSetting;
         SingleTonBase<UnionPlatformSDK>.Instance.DisposeRewardAds(UnionAdType.NONE, true);

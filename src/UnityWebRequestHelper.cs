@@ -15,6 +15,11 @@ public class UnityWebRequestHelper : MonoBehaviour {
     private static short theNumOfRetry;
 
     /// <summary>
+    /// 当前请求
+    /// </summary>
+    private static Coroutine theRequest;
+
+    /// <summary>
     ///  创建请求（get）
     /// </summary>
     /// <param name="url"></param>
@@ -25,7 +30,7 @@ public class UnityWebRequestHelper : MonoBehaviour {
         // The count is one static shared by every request, so starting a new request resets the
         // retries left for any request still running.
         theNumOfRetry = numOfRetry;
-        mono.StartCoroutine(DoRequest(url,callBack));
+        theRequest = mono.StartCoroutine(DoRequest(url,callBack));
     }
 
     /// <summary>
@@ -103,6 +108,9 @@ public class UnityWebRequestHelper : MonoBehaviour {
     /// </summary>
     public static void StopRequest(MonoBehaviour mono)
     {
-        mono.StopCoroutine(DoRequest("", null));
+        // A retry runs as a nested coroutine that stopping theRequest leaves running, so the count
+        // is cleared too and that retry makes no further attempt.
+        theNumOfRetry = 0;
+        mono.StopCoroutine(theRequest);
     }
 }

@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 /// A booth is one exhibit slot; it is locked while its id is above the current exhibition id, and
 /// open once it is below it or equal to it and unlocked.
 /// </summary>
-public class Booth : MonoBehaviour, IPointerClickHandler,IDragHandler
+public class Booth : MonoBehaviour, IPointerClickHandler,IDragHandler,IPointerDownHandler
 {
     public int id = 0;
     public int roomId;
@@ -211,5 +211,11 @@ public class Booth : MonoBehaviour, IPointerClickHandler,IDragHandler
     public void OnDrag(PointerEventData eventData)
     {
         dragging = true;
+    }
+
+    // A drag that was released elsewhere sent no click to clear the flag, so each press starts clean.
+    public void OnPointerDown(PointerEventData eventData)
+    {
+        dragging = false;
     }
 }

@@ -161,8 +161,8 @@ public class BoothProgressUI : UIBaseView
         for (var i = 0; i < tranes.Count; i++)
         {
             var trans = tranes[i];
-            // targetPos is the position of the last fragment image created, so every item flies to
-            // the same point.
+            // targetPos is the booth artwork's position, where every fragment image sits, so every
+            // item flies to the same point.
             trans.DOMove(targetPos, 0.8f).OnComplete(() =>
             {
                 foreach (var image in trans.GetComponentsInChildren<Image>())
@@ -392,7 +392,9 @@ public class BoothProgressUI : UIBaseView
             i = 1;
         }
         // images is rebuilt on each open, and ProgressAdd uses its count to skip pieces that
-        // already exist.
+        // already exist. The pieces all sit at the artwork's offset, which is where items fly,
+        // even before the first piece exists.
+        targetPos = gob_booth.transform.TransformPoint(new Vector3(exhibitionData.offsetX * 100, exhibitionData.offsetY * 100, 0));
         images = new List<Image>();
         for (var index = 0; index < i; index++)
         {

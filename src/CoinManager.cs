@@ -78,19 +78,20 @@ public class CoinManager : SingleTonBase<CoinManager>
 
     public void RequestCollectCoin()
     {
-        // Only one request may be in flight. Gold collected meanwhile keeps adding, but the
-        // callback resets the total to 0.
+        // Only one request may be in flight. Gold collected meanwhile keeps adding, and the
+        // callback takes off only the amount that was sent.
         if (collecting)
         {
             return;
         }
 
         collecting = true;
-        Debug.Log("收金币：" + CollectGoldNum);
-        MainGame.Instance.RequestCollectGold(CollectGoldNum, () =>
+        long num = CollectGoldNum;
+        Debug.Log("收金币：" + num);
+        MainGame.Instance.RequestCollectGold(num, () =>
         {
             collecting = false;
-            CollectGoldNum = 0;
+            CollectGoldNum -= num;
             if (OnCollectGoldAdd != null)
             {
                 OnCollectGoldAdd.Invoke();

@@ -13,6 +13,12 @@ public class DiamondBar : MonoBehaviour
         OnDiamondChanged();
     }
 
+    private void OnDestroy()
+    {
+        MainGame.Instance.OnDiamondAdd -= AddDiamond;
+        MainGame.Instance.OnDiamondChanged -= OnDiamondChanged;
+    }
+
     private void AddDiamond()
     {
         ani.SetTrigger("DoScale");

@@ -96,11 +96,10 @@ public class DigTaskEntity
 	}
 
 	/// <summary>
-	/// Hashes by reference, so two entries that are equal under Equals can still hash differently
-	/// in a dictionary or set.
+	/// Hashes the same fields that Equals compares, so equal entries hash alike.
 	/// </summary>
 	public override int GetHashCode()
 	{
-		return base.GetHashCode();
+		return taskType.GetHashCode() ^ DigStatus.GetHashCode() ^ finishTimeStamp.GetHashCode();
 	}
 }

@@ -49,8 +49,7 @@ public class EventTriggerListener : MonoBehaviour, IPointerClickHandler, IPointe
     {
 
         isDown = true;
-        // The hold delay is restarted at a single frame's deltaTime rather than the initial 0.3 s.
-        longStartTime = Time.deltaTime;
+        longStartTime = 0.3f;
     }
 
     public void OnPointerEnter(UnityEngine.EventSystems.PointerEventData eventData)

@@ -15,6 +15,7 @@ public class FriendItem : MonoBehaviour
     public Sprite[] sprBgs;
     public Text texName;
     public RawImage imgIcon;
+    private Texture2D iconTexture;
     public RedBagItem[] redBags;
 
     // Start is called before the first frame update
@@ -69,7 +70,9 @@ public class FriendItem : MonoBehaviour
                 // image.
                 Texture2D texture2d = new Texture2D(80, 80, TextureFormat.RGB24, false);
                 texture2d.LoadImage(request.downloadHandler.data);
-                imgIcon.texture = texture2d;
+                // The row's previous avatar is released before the new one takes its place.
+                if (iconTexture) Destroy(iconTexture);
+                imgIcon.texture = iconTexture = texture2d;
             }
             else
             {
@@ -77,6 +80,7 @@ public class FriendItem : MonoBehaviour
                 // previous one.
                 imgIcon.gameObject.SetActive(false);
             }
+            request.Dispose();
         }
         else
         {

@@ -62,7 +62,7 @@ public class GameAwardUI : UIBaseView
     }
 
     /// <summary>
-    /// Both branches play the diamond ad, so adType does not change which ad is shown here.
+    /// As in AddGameNumUI, type 1 plays the IDENTIFYBET ad and any other type the ADDSTRENGTH ad.
     /// </summary>
     private void OnDuobeilingquClick()
     {
@@ -72,7 +72,7 @@ public class GameAwardUI : UIBaseView
         }
         else
         {
-            SingleTonBase<UnionPlatformSDK>.Instance.LoadRewardAd(UnionAdType.IDENTIFYBET, OnAdComplete);
+            SingleTonBase<UnionPlatformSDK>.Instance.LoadRewardAd(UnionAdType.ADDSTRENGTH, OnAdComplete);
         }
     }
 

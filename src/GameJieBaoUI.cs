@@ -298,6 +298,10 @@ public class GameJieBaoUI : UIBaseView
         isKeepLong = false;
         reLife = false;
         isPlay = false;
+        // A robber still waiting from the last round leaves with it, so it throws nothing at the next start.
+        StopAllCoroutines();
+        robber.gameObject.SetActive(false);
+        twMove?.Kill();
         isLife = true;
         playerWudi = 0f;
         playerTu[0].sprite = playerSprite[0];
@@ -311,6 +315,7 @@ public class GameJieBaoUI : UIBaseView
             {
                 twPlayer[i].ChangeEndValue(Color.white, -1f);
                 twPlayer[i].Kill();
+                playerTu[i].color = Color.white;
             }
         }
         shijian.text = Utility.GetTimeStr(gameTime, true);
@@ -538,7 +543,7 @@ public class GameJieBaoUI : UIBaseView
 
     private void ReturnGame(bool wudi)
     {
-        twMove.Pause();
+        twMove.Kill();
         isPlay = true;
         isLife = true;
         timer.Enabled = true;
@@ -661,6 +666,7 @@ public class GameJieBaoUI : UIBaseView
                         {
                             twPlayer[i].ChangeEndValue(Color.white, -1f);
                             twPlayer[i].Kill();
+                            playerTu[i].color = Color.white;
                         }
                     }
                 }

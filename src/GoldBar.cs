@@ -5,6 +5,7 @@ public class GoldBar : MonoBehaviour
 {
     [SerializeField] private Text goldText;
     [SerializeField] private Animator ani;
+    private CoinManager coinManager;
 
     private void Start()
     {
@@ -12,9 +13,22 @@ public class GoldBar : MonoBehaviour
         MainGame.Instance.OnGoldChange += OnGoldChanged;
         // Collectable gold also refreshes the text, because the shown total includes
         // CollectGoldNum.
-        SingleTonBase<CoinManager>.Instance.OnCollectGoldAdd += AddGold;
-        SingleTonBase<CoinManager>.Instance.OnCollectGoldAdd += OnGoldChanged;
+        coinManager = SingleTonBase<CoinManager>.Instance;
+        coinManager.OnCollectGoldAdd += AddGold;
+        coinManager.OnCollectGoldAdd += OnGoldChanged;
         OnGoldChanged();
+    }
+
+    private void OnDestroy()
+    {
+        MainGame.Instance.OnGoldAdd -= AddGold;
+        MainGame.Instance.OnGoldChange -= OnGoldChanged;
+        // The coin manager may already be gone with the scene; asking for its Instance would make a new one.
+        if (coinManager)
+        {
+            coinManager.OnCollectGoldAdd -= AddGold;
+            coinManager.OnCollectGoldAdd -= OnGoldChanged;
+        }
     }
 
     private void AddGold()

@@ -81,6 +81,11 @@ public class HongbaoUI : UIBaseView
         UnityWebRequestHelper.CreateRequest(this, MainGame.Instance.Avatar, RequestCallBack, numOfRetry);
     }
 
+    private void OnDestroy()
+    {
+        MainGame.Instance.onExchangeInfoChanged -= InitData;
+    }
+
     short numOfRetry = 0;
     private void RequestCallBack(UnityWebRequest request)
     {

@@ -187,6 +187,8 @@ public class JianbaoUI : UIBaseView
 
     private void CloseBet()
     {
+        // A digit shuffle still running would turn the buttons back on.
+        StopAllCoroutines();
         btn_confirm.interactable = false;
         randomBtn.interactable = false;
         randomBtn.image.material = SingleTonBase<UIWindowManager>.Instance.gray;

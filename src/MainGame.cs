@@ -598,7 +598,7 @@ public System.Action OnGoldChange;
             var count = PlayerPrefs.GetInt("invite" + PlayerData.uuid, 0);
             if (value > count)
             {
-                PlayerPrefs.SetInt("invite" + PlayerData.uuid, 0);
+                PlayerPrefs.SetInt("invite" + PlayerData.uuid, value);
                 var offset = value - count;
                 for (var i = 0; i < offset; i++)
                 {

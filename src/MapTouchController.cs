@@ -346,7 +346,17 @@ public class MapTouchController :  SingleTonBase<MapTouchController>
         {
             IsCanTouch = true;
         }
-        if (!IsCanTouch) return;
+        if (!IsCanTouch)
+        {
+            // A finger lifted while touch is blocked still ends its drag, so the next touch starts afresh.
+            if (TouchInput.TouchCount == 0)
+            {
+                touchDatas.Clear();
+                isDragging = false;
+                wasFingerDownLastFrame = false;
+            }
+            return;
+        }
 
         // With no fingers down the tracked list is reset, so the next touch rebuilds it from
         // scratch.
@@ -469,6 +479,8 @@ public class MapTouchController :  SingleTonBase<MapTouchController>
         // The duration is distance times speed. For example, 15 units at 0.2 takes 3 s, and zero
         // distance finishes at once.
         float dis = Vector3.Distance(cameraTrans.localPosition, v3);
+        // A move still running gives way to this one, so only one tween drives the camera.
+        cameraTween?.Kill();
         cameraTween = cameraTrans.DOLocalMove(v3, dis * speed).OnComplete(() => {
             cameraTween = null;
             // If a finger is still down, the drag anchor is re-seeded so dragging continues

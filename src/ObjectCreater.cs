@@ -145,22 +145,22 @@ public class ObjectCreater : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The second lane never gets a bandit. The roll range is 0-26, and the thresholds are moved
+	/// The second lane never gets a bandit. The roll range is 0-46, and the thresholds are moved
 	/// down by the bandit share, giving 20/12/5 bands and the rest for envelopes.
 	/// </summary>
 	private void CreateExtraObject(Transform trans)
 	{
-		float num = Random.Range(0f, 101f - shanzei);
+		float num = Random.Range(0f, 101f - shanzei + jinbi);
 		GameObject gob;
 		if (num < jinbi)
 		{
 			gob = gob_gold;
 		}
-		else if (num < yuanbao - shanzei)
+		else if (num < yuanbao - shanzei + jinbi)
 		{
 			gob = gob_yuanbao;
 		}
-		else if (num < baoxiang - shanzei)
+		else if (num < baoxiang - shanzei + jinbi)
 		{
 			gob = gob_baoxiang;
 		}

@@ -66,7 +66,7 @@ public class RoleDeadUI : UIBaseView
         }
         else
         {
-            SingleTonBase<UnionPlatformSDK>.Instance.LoadRewardAd(UnionAdType.IDENTIFYBET, OnAdComplete);
+            SingleTonBase<UnionPlatformSDK>.Instance.LoadRewardAd(UnionAdType.ADDSTRENGTH, OnAdComplete);
         }
     }
 

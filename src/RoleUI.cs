@@ -68,6 +68,12 @@ public class RoleUI : MonoBehaviour
         InitRoleUI();
     }
 
+    void OnDestroy()
+    {
+        MainGame.Instance.OnWorkerStatusChange -= OnWorkerChange;
+        MainGame.Instance.PlayerGuideNumChanged -= OnGuideNumChanged;
+    }
+
     /// <summary>
     /// Runs once a second. When the gap reaches zero the timer stops, a Working task is reported as
     /// finished, and a cooling-down task re-enables the start button.

@@ -35,6 +35,10 @@ public abstract class SingleTonBase<T> : MonoBehaviour where T : MonoBehaviour
 
 	protected virtual void OnDestroy()
 	{
-		_instance = null;
+		// Only the registered instance clears the reference; a duplicate leaves it to the original.
+		if ((Object)_instance == this)
+		{
+			_instance = null;
+		}
 	}
 }

@@ -125,7 +125,8 @@ public class TimeManager : MonoBehaviour
     /// </summary>
     private void UpdateTimers()
     {
-        for (int i = 0; i < m_TimerList.Count; i++)
+        // Walking backward lets a timer stop itself in its callback without the next one being skipped.
+        for (int i = m_TimerList.Count - 1; i >= 0; i--)
         {
             m_TimerList[i].Update(Time.deltaTime);
         }

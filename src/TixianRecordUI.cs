@@ -16,6 +16,11 @@ public class TixianRecordUI : UIBaseView
         MainGame.Instance.onExchangeHisChange += AddItems;
     }
 
+    private void OnDestroy()
+    {
+        MainGame.Instance.onExchangeHisChange -= AddItems;
+    }
+
     public override void Open()
     {
         base.Open();

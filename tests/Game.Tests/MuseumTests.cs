@@ -12,6 +12,8 @@ public class MuseumTests : PlayTest
 
     public MuseumTests(ServerFixture fixture) => this.fixture = fixture;
 
+    static Vector2 OnScreen(Coin coin) => Camera.main.WorldToScreenPoint(coin.transform.position);
+
     static Coin[] Coins() => EngineHost.Find("CoinManager").GetComponentsInChildren<Coin>();
 
     static void Dig(int tile)
@@ -60,13 +62,14 @@ public class MuseumTests : PlayTest
         Play.Reset();
         var player = Play.EnterMuseum(fixture, a => (a.Exhibition, a.Unlock, a.GuideId, a.Ground) = (2, false, 1, 10000));
         Play.Until(() => Coins().Length == 32);
-        var points = Coins().Select(c => (Vector2)Camera.main.WorldToScreenPoint(c.transform.position)).ToList();
-        EngineHost.Press(points[0]);
-        foreach (var p in points)
+        // The finger goes from coin to coin where each lies now, as the coins bob.
+        EngineHost.Press(OnScreen(Coins()[0]));
+        Play.Until(() =>
         {
-            EngineHost.Move(p);
-            EngineHost.Step();
-        }
+            var left = Coins();
+            if (left.Length > 0) EngineHost.Move(OnScreen(left[Time.frameCount % left.Length]));
+            return left.Length == 0;
+        }, 300);
         EngineHost.Step(20);
         EngineHost.Release();
         Assert.Empty(Coins());

@@ -149,6 +149,13 @@ public class OtherVersionsTests : PlayTest
         var gold = MainGame.Instance.Gold;
         game.Open();
         EngineHost.Tap("Jiebao/startBtn");
+        // A press shorter than the 0.3 s hold moves the catcher one step, as a tap does.
+        var x = game.player.anchoredPosition.x;
+        EngineHost.Tap("Jiebao/leftBtn");
+        var step = x - game.player.anchoredPosition.x;
+        EngineHost.Tap("Jiebao/leftBtn", 8);
+        Assert.True(step > 0);
+        Assert.Equal(x - 2 * step, game.player.anchoredPosition.x, 3);
         // The catcher follows the thrower, then the first drop, one tap a frame, until that drop is caught or lands.
         GameDrop drop = null;
         Play.Until(() =>

@@ -62,19 +62,31 @@ public class MuseumTests : PlayTest
         Play.Reset();
         var player = Play.EnterMuseum(fixture, a => (a.Exhibition, a.Unlock, a.GuideId, a.Ground) = (2, false, 1, 10000));
         Play.Until(() => Coins().Length == 32);
-        // The finger goes from coin to coin where each lies now, as the coins bob.
-        EngineHost.Press(OnScreen(Coins()[0]));
+        string Bar() => Play.Text("Canvas/Main/GoldBar/goldText");
+        var shown = Bar();
+        // The finger goes from coin to coin where each lies now, as the coins bob, past all but the coins around the
+        // last one, and counts the frames a coin takes to fly into the bar.
+        var last = Coins()[0];
+        var others = Coins().Where(c => Vector3.Distance(c.transform.position, last.transform.position) > 0.4f).ToList();
+        int frames = 0, flight = 0;
+        EngineHost.Press(OnScreen(others[0]));
         Play.Until(() =>
         {
-            var left = Coins();
-            if (left.Length > 0) EngineHost.Move(OnScreen(left[Time.frameCount % left.Length]));
-            return left.Length == 0;
+            if (flight == 0 && Bar() != shown) flight = frames - 1;
+            var left = others.Where(c => c.gameObject.activeInHierarchy).ToList();
+            if (left.Count > 0) EngineHost.Move(OnScreen(left[frames++ % left.Count]));
+            return left.Count == 0;
         }, 300);
-        EngineHost.Step(20);
+        // The finger moves onto the last coin and lifts the frame before it lands: it lands while the gold gathered
+        // before is on its way to the server, and still adds to the bar beside that gold.
+        EngineHost.Move(OnScreen(last));
+        EngineHost.Step(flight - 1);
         EngineHost.Release();
-        Assert.Empty(Coins());
-        Play.Until(() => player.Gold > 5000);
-        Play.Until(() => Play.Text("Canvas/Main/GoldBar/goldText") == player.Gold.ToString());
+        EngineHost.Step();
+        shown = Bar();
+        EngineHost.Step();
+        Assert.Equal(shown, player.Gold.ToString());
+        Assert.True(long.Parse(Bar()) > player.Gold);
         Assert.Empty(EngineHost.Errors);
     }
 

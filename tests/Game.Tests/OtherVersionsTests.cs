@@ -166,6 +166,9 @@ public class OtherVersionsTests : PlayTest
             return drop is not null && !drop;
         }, 120);
         var coins = int.Parse(game.alljinbi.text.Substring(1));
+        // The player leaves just as a robber comes up, and the robber leaves with the round.
+        Play.Until(() => !game.robber.gameObject.activeSelf);
+        Play.Until(() => game.robber.gameObject.activeSelf);
         EngineHost.Tap("Jiebao/closeBtn");
         EngineHost.Tap("Jiebao/exitUI/btn_exit");
         EngineHost.Tap("Jiebao/awardUI/btnConfirm");
@@ -175,6 +178,7 @@ public class OtherVersionsTests : PlayTest
         Assert.Equal(gold + coins, fixture.Server.Accounts[MainGame.Instance.UUID].Gold);
         Assert.Equal("2/3", game.gameNum.text);
         Assert.True(game.startBtn.gameObject.activeSelf);
+        Assert.False(game.robber.gameObject.activeSelf);
         Assert.Empty(EngineHost.Errors);
     }
 
